@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Main view without the instructions.
+/// </summary>
+public class MainDefaultState : BaseMainState
+{
+}
