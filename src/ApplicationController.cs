@@ -185,6 +185,7 @@ public class ApplicationController : Singleton<ApplicationController>
 
         // wait for the scene to load
         yield return loader;
+        OnSceneLoaded((Scenes)index);
 
         // and than transition in using the returned loaded scene
         Scene s = SceneManager.GetSceneByBuildIndex(index);

@@ -14,6 +14,8 @@ public class ButtonAction : CustomUIBehaviour
     /// </summary>
     protected override void OnEnable()
     {
+        base.OnEnable();
+
         button.onClick.AddListener(Execute);
     }
 

@@ -68,6 +68,8 @@ public class SpriteSheetAnimation : UIBehaviour
     /// </summary>
     protected override void OnEnable()
     {
+        SetDirty();
+
         if (m_Sprites != null && autoPlay)
         {
             Play();
