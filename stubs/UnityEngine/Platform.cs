@@ -158,7 +158,7 @@ namespace UnityEngine
             get
             {
                 Texture2D texture = new Texture2D(0, 0, TextureFormat.DXT1, false);
-                texture.ReadPng(bytes);
+                LoadImageIntoTexture(texture);
                 return texture;
             }
         }
