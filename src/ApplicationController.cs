@@ -108,28 +108,28 @@ public class ApplicationController : Singleton<ApplicationController>
     }
 
     /// <summary>
-    /// Does nothing when History has no entry; Peek leaves the entry in place.
+    /// Does nothing when History has no entry; Pop takes the entry, and going back pushes none.
     /// </summary>
     public void Back()
     {
-        object result = Singleton<History>.Instance.Peek();
+        object result = Singleton<History>.Instance.Pop();
         if (result != null)
         {
             // History holds build indices boxed as object, so the cast must be to int.
-            this.LoadScene((int)result);
+            StartCoroutine(LoadSceneAsync((int)result, false));
         }
     }
 
     public void Back(Scenes fallback)
     {
-        object result = Singleton<History>.Instance.Peek();
+        object result = Singleton<History>.Instance.Pop();
         if (result != null)
         {
-            this.LoadScene((int)result);
+            StartCoroutine(LoadSceneAsync((int)result, false));
         }
         else
         {
-            this.LoadScene(fallback);
+            StartCoroutine(LoadSceneAsync((int)fallback, false));
         }
     }
 
@@ -163,12 +163,16 @@ public class ApplicationController : Singleton<ApplicationController>
     }
 
     /// <summary>
-    /// Pushes the outgoing scene's index before loading, so Back can return to it.
+    /// Pushes the outgoing scene's index before loading, so Back can return to it; going back
+    /// pushes none.
     /// </summary>
-    protected IEnumerator LoadSceneAsync(int index)
+    protected IEnumerator LoadSceneAsync(int index, bool pushHistory = true)
     {
         // push history (current scene)
-        Singleton<History>.Instance.Push(SceneManager.GetActiveScene().buildIndex);
+        if (pushHistory)
+        {
+            Singleton<History>.Instance.Push(SceneManager.GetActiveScene().buildIndex);
+        }
         this.currentScene = (Scenes)index;
 
         // start loader
@@ -252,7 +256,9 @@ public class ApplicationController : Singleton<ApplicationController>
         {
             // The texture is created with the downloaded image's width and height, and the sprite
             // pivot is its centre.
-            Texture2D tex = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+            Texture2D downloaded = www.texture;
+            Texture2D tex = new Texture2D(downloaded.width, downloaded.height, TextureFormat.DXT1, false);
+            Destroy(downloaded);
             www.LoadImageIntoTexture(tex);
             Sprite thumbnail = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A stack of scene build indices, pushed on every scene load.
+/// A stack of scene build indices, pushed on every scene load but going back.
 /// </summary>
 public class History : Singleton<History>
 {
@@ -13,15 +13,15 @@ public class History : Singleton<History>
     }
 
     /// <summary>
-    /// Leaves the entry in place; null when there is none.
+    /// Takes the newest entry; null when there is none.
     /// </summary>
-    public object Peek()
+    public object Pop()
     {
         if (entries.Count == 0)
         {
             return null;
         }
 
-        return entries.Peek();
+        return entries.Pop();
     }
 }

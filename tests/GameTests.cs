@@ -240,9 +240,14 @@ public class GameTests
         Engine.Run(1);
         app.LoadScene((int)Scenes.Main);
         Engine.Run(1);
-        app.Back();
+        app.LoadScene(Scenes.Home);
         Engine.Run(1);
-        Assert.Equal(new[] { Scenes.Game, Scenes.Main, Scenes.Game }, loaded);
+        for (int i = 0; i < 3; ++i)
+        {
+            app.Back();
+            Engine.Run(1);
+        }
+        Assert.Equal(new[] { Scenes.Game, Scenes.Main, Scenes.Home, Scenes.Main, Scenes.Game }, loaded);
         Assert.Equal("Game", Scene);
 
         app.UnloadScene(Scenes.Game);
