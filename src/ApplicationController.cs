@@ -80,14 +80,14 @@ public class ApplicationController : Singleton<ApplicationController>
 
     public void LoadFirstScene()
     {
-        LoadScene(this.GetFistScene());
+        LoadScene(this.GetFirstScene());
     }
 
     /// <summary>
     /// Intro is never returned: a firstScene of Intro maps to Home, since the intro itself calls
     /// LoadFirstScene.
     /// </summary>
-    public Scenes GetFistScene()
+    public Scenes GetFirstScene()
     {
         if (settings.firstScene == Scenes.Intro)
         {

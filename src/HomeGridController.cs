@@ -26,13 +26,13 @@ public class HomeGridController : CustomUIBehaviour, ILayoutController
         float spacingX = columns > 1 ? gridLayout.spacing.x : 0;
         // Example: a 600 wide container, 2 columns and spacing 20 give (600 - 20) / 2 = 290, which
         // is then capped at 266.
-        float availWitch = (containerWidth - (columns - 1) * spacingX) / columns;
+        float availableWidth = (containerWidth - (columns - 1) * spacingX) / columns;
 
         // Don't exceed maxColumnWidth
-        availWitch = Mathf.Min(availWitch, maxColumnWidth);
+        availableWidth = Mathf.Min(availableWidth, maxColumnWidth);
 
         // Update the cell size
-        gridLayout.cellSize = new Vector2(availWitch, gridLayout.cellSize.y);
+        gridLayout.cellSize = new Vector2(availableWidth, gridLayout.cellSize.y);
     }
 
     protected override void FindObjects()
