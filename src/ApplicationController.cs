@@ -10,9 +10,9 @@ public class ApplicationController : Singleton<ApplicationController>
     /// </summary>
     public enum Scenes { Intro, Home, Main, Game }
     public delegate void LoginResultDelegate(bool success, string error = null);
-    public event LoginResultDelegate OnLoginResult = (bool a, string b) => { };
+    public event LoginResultDelegate OnLoginResult = (bool success, string error) => { };
     public delegate void SceneLoadedDelegate(Scenes scene);
-    public event SceneLoadedDelegate OnSceneLoaded = (Scenes a) => { };
+    public event SceneLoadedDelegate OnSceneLoaded = (Scenes scene) => { };
 
     public ApplicationSettings settings { get; private set; }
     public Scenes currentScene { get; private set; }

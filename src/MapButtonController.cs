@@ -95,11 +95,11 @@ public class MapButtonController : MonoBehaviour, IPointerClickHandler
         this.playableDirector.Play();
     }
 
-    private IEnumerator WaitAndStopPlayable(PlayableDirector currentPlayable)
+    private IEnumerator WaitAndStopPlayable(PlayableDirector playable)
     {
         yield return null;
 
-        currentPlayable.Stop();
+        playable.Stop();
     }
 
     /// <summary>

@@ -15,14 +15,14 @@ public class StateMachine : MonoBehaviour
     {
         // States live as components on the machine's object. A missing one is added on first
         // request.
-        T temp = GetComponent<T>();
+        T state = GetComponent<T>();
 
-        if (temp == null)
+        if (state == null)
         {
-            temp = gameObject.AddComponent<T>();
+            state = gameObject.AddComponent<T>();
         }
 
-        return temp;
+        return state;
     }
 
     public virtual void ChangeState<T>() where T : State
