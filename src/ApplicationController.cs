@@ -19,7 +19,7 @@ public class ApplicationController : Singleton<ApplicationController>
 
     void Awake()
     {
-        Singleton<CameraFade>.Instance.fadeColor = new Color32(0, 0, 0, 255);
+        CameraFade.Instance.fadeColor = new Color32(0, 0, 0, 255);
         settings = Resources.Load<ApplicationSettings>("ApplicationSettings");
         // Assumes the active scene's build index maps onto Scenes; an index outside the enum still
         // casts without error.
@@ -112,7 +112,7 @@ public class ApplicationController : Singleton<ApplicationController>
     /// </summary>
     public void Back()
     {
-        object result = Singleton<History>.Instance.Pop();
+        object result = History.Instance.Pop();
         if (result != null)
         {
             // History holds build indices boxed as object, so the cast must be to int.
@@ -122,7 +122,7 @@ public class ApplicationController : Singleton<ApplicationController>
 
     public void Back(Scenes fallback)
     {
-        object result = Singleton<History>.Instance.Pop();
+        object result = History.Instance.Pop();
         if (result != null)
         {
             StartCoroutine(LoadSceneAsync((int)result, false));
@@ -171,7 +171,7 @@ public class ApplicationController : Singleton<ApplicationController>
         // push history (current scene)
         if (pushHistory)
         {
-            Singleton<History>.Instance.Push(SceneManager.GetActiveScene().buildIndex);
+            History.Instance.Push(SceneManager.GetActiveScene().buildIndex);
         }
         this.currentScene = (Scenes)index;
 

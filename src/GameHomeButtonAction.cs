@@ -7,6 +7,6 @@ public class GameHomeButtonAction : BaseGameButtonAction
     {
         base.Execute();
 
-        Singleton<ApplicationController>.Instance.LoadScene(ApplicationController.Scenes.Home);
+        ApplicationController.Instance.LoadScene(ApplicationController.Scenes.Home);
     }
 }

@@ -7,11 +7,11 @@ public class HomeController : MonoBehaviour
 {
     public void ShowMain()
     {
-        Singleton<ApplicationController>.Instance.LoadScene(ApplicationController.Scenes.Main);
+        ApplicationController.Instance.LoadScene(ApplicationController.Scenes.Main);
     }
 
     public void ShowGame()
     {
-        Singleton<ApplicationController>.Instance.LoadScene(ApplicationController.Scenes.Game);
+        ApplicationController.Instance.LoadScene(ApplicationController.Scenes.Game);
     }
 }

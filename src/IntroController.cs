@@ -15,6 +15,6 @@ public class IntroController : MonoBehaviour
     {
         yield return new WaitForSeconds(5);
 
-        Singleton<ApplicationController>.Instance.LoadFirstScene();
+        ApplicationController.Instance.LoadFirstScene();
     }
 }

@@ -7,6 +7,6 @@ public class MainGameButtonAction : BaseFloatingMenuButtonAction
     {
         base.Execute();
 
-        Singleton<ApplicationController>.Instance.LoadScene(ApplicationController.Scenes.Game);
+        ApplicationController.Instance.LoadScene(ApplicationController.Scenes.Game);
     }
 }

@@ -7,6 +7,6 @@ public class MainHomeButtonAction : BaseFloatingMenuButtonAction
     {
         base.Execute();
 
-        Singleton<ApplicationController>.Instance.LoadScene(ApplicationController.Scenes.Home);
+        ApplicationController.Instance.LoadScene(ApplicationController.Scenes.Home);
     }
 }

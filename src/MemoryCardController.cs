@@ -99,7 +99,7 @@ public class MemoryCardController : CustomUIBehaviour, IPointerClickHandler
             return;
         }
 
-        Singleton<SFX>.Instance.PlayOneShot(SFXData.Type.ButtonDefault);
+        SFX.Instance.PlayOneShot(SFXData.Type.ButtonDefault);
 
         this.flipped = true;
 

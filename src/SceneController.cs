@@ -27,11 +27,11 @@ public class SceneController : MonoBehaviour
 
     public IEnumerator TransitionOut()
     {
-        yield return Singleton<CameraFade>.Instance.FadeOut();
+        yield return CameraFade.Instance.FadeOut();
     }
 
     public IEnumerator TransitionIn()
     {
-        yield return Singleton<CameraFade>.Instance.FadeIn();
+        yield return CameraFade.Instance.FadeIn();
     }
 }

@@ -217,7 +217,7 @@ public class GameTests
     public void LoginIsKeptUntilLogout()
     {
         Engine.Reset();
-        ApplicationController app = Singleton<ApplicationController>.Instance;
+        ApplicationController app = ApplicationController.Instance;
         app.StartCoroutine(app.Login("0000"));
         Engine.Run(1);
         Assert.True(app.DidLogin());
@@ -229,7 +229,7 @@ public class GameTests
     public void ScenesLoadByEnumAndIndexAndGoBackThroughHistory()
     {
         Start(Scenes.Home);
-        ApplicationController app = Singleton<ApplicationController>.Instance;
+        ApplicationController app = ApplicationController.Instance;
         List<Scenes> loaded = new List<Scenes>();
         app.OnSceneLoaded += loaded.Add;
         app.Back();
@@ -258,7 +258,7 @@ public class GameTests
     public void LoadImageGivesASpriteOfThePngOrLogsTheError()
     {
         Start(Scenes.Home);
-        ApplicationController app = Singleton<ApplicationController>.Instance;
+        ApplicationController app = ApplicationController.Instance;
         Sprite sprite = null;
         bool failed = false;
         app.LoadImage(new Uri(Path.Combine(AppContext.BaseDirectory, "Resources/Logo/Logo0.png")).AbsoluteUri, s => sprite = s);
