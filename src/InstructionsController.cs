@@ -35,8 +35,8 @@ public class InstructionsController : CustomUIBehaviour
         nextButton.onClick.AddListener(NextStep);
         prevButton.onClick.AddListener(PrevStep);
 
-        // Restarts at step 0 each time the panel is enabled; SetProperty presumably triggers the
-        // layout that shows it.
+        // Restarts at step 0 each time the panel is enabled; a change of currentStep lays the steps
+        // out again through SetProperty.
         currentStep = 0;
     }
 
@@ -76,8 +76,7 @@ public class InstructionsController : CustomUIBehaviour
     {
         for (int i = 0; i < totalSteps; ++i)
         {
-            // Uses currentStep; the step argument is not read.
-            ToggleStep(i, i == currentStep, false);
+            ToggleStep(i, i == step, false);
         }
 
         UpdateNav();
